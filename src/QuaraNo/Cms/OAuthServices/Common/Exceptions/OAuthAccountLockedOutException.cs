@@ -1,0 +1,16 @@
+using QuaraNo.Cms.Common;
+using QuaraNo.Common;
+
+namespace QuaraNo.Cms.OAuthServices.Common.Exceptions;
+
+public class OAuthAccountLockedOutException : CmsExceptionBase
+{
+    /// <summary>
+    /// The message is fixed and the status code is 401.
+    /// </summary>
+    public const string NotAuthenticated = "Account locked out";
+
+    public OAuthAccountLockedOutException() : base(HttpStatusCodes.Unauthorized, NotAuthenticated)
+    {
+    }
+}

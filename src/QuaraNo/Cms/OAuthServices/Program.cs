@@ -1,0 +1,20 @@
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Hosting;
+
+namespace QuaraNo.Cms.OAuthServices
+{
+    public class Program : CmsProgramBase<Startup>
+    {
+        /// <summary>
+        /// Builds the host from the base class's web host builder and blocks until shutdown.
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            var hostBuilder = CreateWebHostBuilder(args);
+            var host = hostBuilder
+               .Build();
+
+            host.Run();
+        }
+    }
+}
