@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.OAuth_Views_OAuthAdmin_Forms_AppDetails), @"mvc.1.0.view", @"/OAuth/Views/OAuthAdmin/Forms/AppDetails.cshtml")]
 
 
 

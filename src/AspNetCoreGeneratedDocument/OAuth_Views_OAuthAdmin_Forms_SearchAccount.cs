@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.OAuth_Views_OAuthAdmin_Forms_SearchAccount), @"mvc.1.0.view", @"/OAuth/Views/OAuthAdmin/Forms/SearchAccount.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {
@@ -230,7 +231,7 @@ using QuaraNo.Cms.CustomApex.Finishers.CalculatePriceFinishers
     #line default
     #line hidden
     #line 27 "/OAuth/Views/_ViewImports.cshtml"
-using QuaraNo.Cms.Portal.Account.AccountOverviewAutoloadModel
+using static QuaraNo.Cms.Portal.Account.AccountOverviewAutoloadModel
 
     ;
 

@@ -21,7 +21,7 @@ namespace QuaraNo.Cms.OAuthServices
 	/// Contract for registering client apps and scopes and for issuing, validating, refreshing and
 	/// exchanging access tokens.
 	/// </summary>
-	public interface OauthService
+	public partial interface OauthService
 	{
 		OAuthClientAppModel CreateApp(string name, string scope);
 		OAuthClientAppModel CreateApp(string name, List<string> scope);
@@ -35,21 +35,8 @@ namespace QuaraNo.Cms.OAuthServices
 		/// default one.
 		/// </summary>
 		OAuthClientAppModel GetOrCreateApp(EntityHelper entityHelper, string name, Func<List<string>> onGetScope);
-		bool ValidateAccessToken(string accessToken, string scope);
-		/// <summary>
-		/// Checks the token against several scope names in one call.
-		/// </summary>
-		bool ValidateAccessToken(string accessToken, string[] scope);
 		AppAccessTokenModel UpdateAccessToken(string accessToken);
 		OauthAppEntity GetAppByClientId(RequestTokenModel requestToken);
-		OAuthAuthorizationActivity CreateAuthorizationToken(RequestTokenModel model, CmsRequestContext requestContext);
-		/// <summary>
-		/// The client secret is passed separately so the stored authorization can be checked
-		/// against the calling client.
-		/// </summary>
-		ExchangeAccessTokenResultModel ExchangeAccessToken(OAuthAuthorizationActivity model, string clientSecret);
-		bool RegisterScope(string scopeName);
-		bool RegisterScope(EntityHelper entityHelper, string scopeName);
 		OauthTokenEntity CreateAccessToken(EntityHelper entityHelper, OauthAppEntity app, uint fkAccount, string redirect_uri, OauthTokenAccessType? accessType, List<string> scopeList);
 		/// <summary>
 		/// A null tokenTimeoutDays is accepted, so callers can leave the timeout unset.

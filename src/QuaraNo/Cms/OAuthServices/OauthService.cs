@@ -10,7 +10,7 @@ namespace QuaraNo.Cms.OAuthServices
     /// Contract for registering scopes, turning a user's consent into an access token, and checking
     /// access tokens against scopes.
     /// </summary>
-    public interface OauthService
+    public partial interface OauthService
     {
         /// <summary>
         /// Returns true only when an active app holds exactly one live token that matches the

@@ -4,7 +4,6 @@ using QuaraNo.Cms.Common;
 using QuaraNo.Cms.Extensions;
 using QuaraNo.Cms.IdentityEx.Entities;
 using QuaraNo.Cms.OAuthServices;
-using QuaraNo.Cms.OAuthServices.Contracts;
 using QuaraNo.Common.Convert;
 using QuaraNo.Common.Encryption;
 using QuaraNo.Common.Extensions;

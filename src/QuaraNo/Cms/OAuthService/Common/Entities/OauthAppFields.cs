@@ -82,21 +82,6 @@ namespace QuaraNo.Cms.OAuthService.Common.Entities
         }
     }
     
-    /// <summary>
-    /// Each member takes its value from ColumnIndex, so the enum follows the column order without
-    /// hardcoded numbers.
-    /// </summary>
-    public enum OauthAppFieldIndex
-    {
-        Id = OauthAppFields.ColumnIndex.Id,
-        Description = OauthAppFields.ColumnIndex.Description,
-        AppId = OauthAppFields.ColumnIndex.AppId,
-        AppSecret = OauthAppFields.ColumnIndex.AppSecret,
-        Active = OauthAppFields.ColumnIndex.Active,
-        DateCreated = OauthAppFields.ColumnIndex.DateCreated,
-        DateModified = OauthAppFields.ColumnIndex.DateModified,
-        Limitation = OauthAppFields.ColumnIndex.Limitation
-    }
 
     [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = true)]
     public class OauthAppFieldAttribute : EntityFieldReferenceAttribute

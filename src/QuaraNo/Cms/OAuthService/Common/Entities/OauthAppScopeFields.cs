@@ -51,12 +51,6 @@ namespace QuaraNo.Cms.OAuthService.Common.Entities
         }
     }
     
-    public enum OauthAppScopeFieldIndex
-    {
-        Id = OauthAppScopeFields.ColumnIndex.Id,
-        FkCmsOauthApp = OauthAppScopeFields.ColumnIndex.FkCmsOauthApp,
-        FkCmsOauthScope = OauthAppScopeFields.ColumnIndex.FkCmsOauthScope
-    }
 
     [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = true)]
     public class OauthAppScopeFieldAttribute : EntityFieldReferenceAttribute

@@ -54,13 +54,6 @@ namespace QuaraNo.Cms.OAuthService.Common.Entities
         }
     }
     
-    public enum OauthScopeFieldIndex
-    {
-        Id = OauthScopeFields.ColumnIndex.Id,
-        Description = OauthScopeFields.ColumnIndex.Description,
-        Scope = OauthScopeFields.ColumnIndex.Scope,
-        DateModified = OauthScopeFields.ColumnIndex.DateModified
-    }
 
     [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = true)]
     public class OauthScopeFieldAttribute : EntityFieldReferenceAttribute

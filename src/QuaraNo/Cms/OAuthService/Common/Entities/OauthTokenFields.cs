@@ -130,18 +130,31 @@ namespace QuaraNo.Cms.OAuthService.Common.Entities
         };
     }
 
+    /// <summary>
+    /// Lowercase member names. online is 0 and offline is 1.
+    /// </summary>
+    public enum OauthTokenAccessType
+    {
+        online = 0,
+        offline,
+    }
+
+    /// <summary>
+    /// Ordinals start at 1. New members belong at the end so the existing indexes keep their numbers.
+    /// </summary>
+    [EnumEntityFieldReference(typeof(OauthTokenFields))]
     public enum OauthTokenFieldIndex
     {
-        Id = OauthTokenFields.ColumnIndex.Id,
-        FkApp = OauthTokenFields.ColumnIndex.FkApp,
-        FkAccount = OauthTokenFields.ColumnIndex.FkAccount,
-        AccessType = OauthTokenFields.ColumnIndex.AccessType,
-        AccessToken = OauthTokenFields.ColumnIndex.AccessToken,
-        RefreshToken = OauthTokenFields.ColumnIndex.RefreshToken,
-        RedirectUrl = OauthTokenFields.ColumnIndex.RedirectUrl,
-        DateValidTill = OauthTokenFields.ColumnIndex.DateValidTill,
-        TokenTimeout = OauthTokenFields.ColumnIndex.TokenTimeout,
-        DateCreated = OauthTokenFields.ColumnIndex.DateCreated,
-        DateModified = OauthTokenFields.ColumnIndex.DateModified
+        Id = 1,
+        FkApp,
+        FkAccount,
+        AccessType,
+        AccessToken,
+        RefreshToken,
+        RedirectUrl,
+        DateValidTill,
+        DateCreated,
+        DateModified,
+        TokenTimeout,
     }
 }

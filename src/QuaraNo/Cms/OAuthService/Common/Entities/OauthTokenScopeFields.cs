@@ -48,12 +48,6 @@ namespace QuaraNo.Cms.OAuthService.Common.Entities
         }
     }
     
-    public enum OauthTokenScopeFieldIndex
-    {
-        Id = OauthTokenScopeFields.ColumnIndex.Id,
-        FkToken = OauthTokenScopeFields.ColumnIndex.FkToken,
-        FkScope = OauthTokenScopeFields.ColumnIndex.FkScope
-    }
 
     [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = true)]
     public class OauthTokenScopeFieldAttribute : EntityFieldReferenceAttribute
