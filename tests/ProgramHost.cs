@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Http.Json;
 using System.Security.Cryptography;
 using System.Text;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -7,6 +6,7 @@ using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using QuaraNo.Cms.OAuthServices;
 using Xunit;
@@ -125,7 +125,7 @@ public static class HttpExtensions
 {
     public static async Task<(HttpStatusCode Status, JObject Json)> PostJson(this HttpClient client, string url, object body)
     {
-        var response = await client.PostAsJsonAsync(url, body);
+        var response = await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
         return (response.StatusCode, JObject.Parse(await response.Content.ReadAsStringAsync()));
     }
 

@@ -45,7 +45,7 @@ namespace QuaraNo.Cms.Portal
             services.AddSingleton<EncrypedKeyhelper>();
             services.AddSingleton<ICmsActivitiesService, CmsActivitiesService>();
             services.AddSingleton<ICmsLoginService, CmsLoginService>();
-            services.AddControllersWithViews()
+            services.AddControllersWithViews(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
                 .AddNewtonsoftJson(options => options.SerializerSettings.ContractResolver = new DefaultContractResolver());
         }
 

@@ -417,7 +417,7 @@ namespace QuaraNo.Cms.OAuthServices
                 .AddJoin(OauthTokenFields.Relations.OAuthTokenScope)
                 .AddJoin(OauthTokenScopeFields.Relations.Scope)
                 .AddCondition(OauthAppFields.Id == fkApp & OauthTokenFields.FkAccount == fkAccount & OauthScopeFields.Scope == scope)
-                .AddGroup(OauthTokenFields.Id).AddGroup(OauthAppFields.Id).AddGroup(OauthScopeFields.Id)
+                .AddGroup(OauthTokenFields.Id).AddGroup(OauthAppFields.Id)
                 .AddField(model.Fields());
 
             var apps = entityHelper.FetchProjection(model, query);
@@ -545,6 +545,8 @@ namespace QuaraNo.Cms.OAuthServices
             }
 
             OauthTokenEntity token = CreateAccessToken(entityHelper, app, activity.FkAccount!.Value, activity.request.redirect_uri, QuaraNo.Common.ConvertValue.To<OauthTokenAccessType?>(activity.request.access_type), activity.request.scope);
+            activity.FkOauthToken = token.Id;
+            activity.Save(entityHelper, null);
 
             entityHelper.Commit();
 
