@@ -187,7 +187,7 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
             // FormData holds only the available scopes whose ids appear in the token's own Scopes
             // list. If the token has no scopes, the list is empty.
             result.FormData = new { 
-                scopes = OAuthAppService.AvailableScopes()
+                Scope = OAuthAppService.AvailableScopes()
                 .Where(s => s.Id is not null && result.Data.Scopes is not null && result.Data.Scopes.Contains(s.Id.Value)).ToList()
             };
         }
