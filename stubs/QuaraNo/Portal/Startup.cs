@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using QuaraNo.Cms.Account;
@@ -77,6 +78,7 @@ namespace QuaraNo.Cms.Portal
             catch (Exception ex) when (!context.Response.HasStarted)
             {
                 var status = (ex as CmsExceptionBase)?.StatusCode ?? 500;
+                if (status == 500) context.RequestServices.GetRequiredService<ILogger<PortalStartupBase>>().LogError(ex, "Request failed");
                 context.Response.Clear();
                 context.Response.StatusCode = status;
                 if (status == 401 && context.Request.Headers.XRequestedWith != "XMLHttpRequest")
