@@ -27,7 +27,7 @@ public class OAuthFlowTests(ProgramHost host)
         await client.PostJson((string)login["ConfirmUrl"], new { Key = login["Key"], Email = email, Password = password });
 
     /// <summary>Runs J1 to J3 for the account and answers the redirect to the client with its code.</summary>
-    private async Task<Uri> Consent(HttpClient client, string email, string scope = "profile.read,notes.write")
+    private async Task<Uri> Consent(HttpClient client, string email, string scope = "profile.read,notes.write", bool confirm = true)
     {
         var (_, signIn) = await SignIn(client, await OpenLogin(client, scope), email);
         var request = await client.GetAsync((string)signIn["Redirect"]);
@@ -35,8 +35,8 @@ public class OAuthFlowTests(ProgramHost host)
 
         var page = await request.Content.ReadAsStringAsync();
         var data = JObject.Parse(WebUtility.HtmlDecode(Regex.Match(page, "data-source=\"([^\"]*)\"").Groups[1].Value));
-        var (_, confirm) = await client.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = true });
-        return new Uri((string)confirm["Redirect"]);
+        var (_, answer) = await client.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = confirm });
+        return new Uri((string)answer["Redirect"]);
     }
 
     private static string Code(Uri redirect) => Regex.Match(redirect.Query, "code=([^&]+)").Groups[1].Value;
@@ -100,16 +100,12 @@ public class OAuthFlowTests(ProgramHost host)
     [Fact]
     public async Task ConsentRefusedRedirectsWithCancelled()
     {
-        var client = host.Client();
         var email = "refuse@example.test";
         host.AddAccount(email, "Ray Refuse", "Valid", null);
-        var (_, signIn) = await SignIn(client, await OpenLogin(client), email);
-        var page = await client.GetStringAsync((string)signIn["Redirect"]);
-        var data = JObject.Parse(WebUtility.HtmlDecode(Regex.Match(page, "data-source=\"([^\"]*)\"").Groups[1].Value));
 
-        var (_, json) = await client.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = false });
+        var redirect = await Consent(host.Client(), email, confirm: false);
 
-        Assert.Equal(RedirectUri + "?error=Cancelled&state=st4te", (string)json["Redirect"]);
+        Assert.Equal(RedirectUri + "?error=Cancelled&state=st4te", redirect.AbsoluteUri);
     }
 
     [Fact]
@@ -139,7 +135,7 @@ public class OAuthFlowTests(ProgramHost host)
         var code = Code(await Consent(client, "user@example.test"));
         Assert.Equal("Invalid app", (string)(await Exchange(client, code, "wrong-secret")).Json["Error"]);
 
-        host.Sql("UPDATE cms_activity SET data = json_set(data, '$.AuthorizedOn', $a) WHERE label = 'oauth_authorization'", DateTime.Now.AddSeconds(-301).ToString("o"));
+        host.Sql("UPDATE cms_activity SET data = json_set(data, '$.AuthorizedOn', $a) WHERE id = (SELECT MAX(id) FROM cms_activity WHERE label = 'oauth_authorization')", DateTime.Now.AddSeconds(-301).ToString("o"));
         Assert.Equal("Authorization expired", (string)(await Exchange(client, code)).Json["Error"]);
 
         var login = await OpenLogin(client);

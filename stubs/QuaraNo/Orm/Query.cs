@@ -205,7 +205,7 @@ namespace QuaraNo.Orm
             if (where.Count > 0) sql += " WHERE " + string.Join(" AND ", where);
             if (_groups.Count > 0) sql += " GROUP BY " + string.Join(", ", _groups.Select(f => f.Sql).Distinct());
             if (_orders.Count > 0) sql += " ORDER BY " + string.Join(", ", _orders.Select(f => f.Sql));
-            if (_limit is not null) sql += $" LIMIT {_limit} OFFSET {_offset}";
+            if (_limit is not null) sql += $" LIMIT {context.Add(_limit)} OFFSET {context.Add(_offset)}";
             return sql;
         }
     }
