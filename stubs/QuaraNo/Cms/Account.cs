@@ -41,7 +41,6 @@ namespace QuaraNo.Cms.Account
     {
         public uint? Id { get; set; }
         public string Name { get; set; }
-        public string Email { get; set; }
         public bool? IsActive { get; set; }
         public AccountStatus Status { get; set; }
         public List<string> Roles { get; set; }
@@ -58,7 +57,6 @@ namespace QuaraNo.Cms.Account
             {
                 Id = account.GetValue<uint>(AccountFields.Id),
                 Name = account.GetValue<string>(AccountFields.Name),
-                Email = account.GetValue<string>(AccountFields.Email),
                 IsActive = account.GetValue<bool?>(AccountFields.IsActive),
                 Status = account.GetValue<AccountStatus?>(AccountFields.Status) ?? AccountStatus.Valid,
                 Roles = account.GetValue<string>(AccountFields.Roles)?.Split(',').Select(r => r.Trim()).ToList() ?? [],

@@ -18,6 +18,7 @@ namespace QuaraNo.Cms
         private readonly CmsRequestContext _root;
         private DomainEntity _domain;
         private iAccountModel _account;
+        private CmsViewHelper _viewHelper;
         private bool _domainLoaded;
         private bool _accountLoaded;
 
@@ -110,8 +111,6 @@ namespace QuaraNo.Cms
         }
 
         public CmsViewHelper ViewHelper() => _root._viewHelper ??= new CmsViewHelper(this);
-
-        private CmsViewHelper _viewHelper;
 
         public void SetViewHelperLayoutByDomain() => ViewHelper().Layout = CmsViewHelper.PortalLayout;
 
