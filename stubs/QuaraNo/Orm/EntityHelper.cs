@@ -112,11 +112,7 @@ namespace QuaraNo.Orm.Entities
             return Read(query.Render(context, [field]), context.Parameters).Select(r => (T)ConvertValue.To(r[0], typeof(T))).ToList();
         }
 
-        public List<T> FetchProjection<T>(EntityProjectorMapping<T> mapping, Query query) where T : new()
-        {
-            var context = new SqlContext();
-            return Read(query.Render(context), context.Parameters).Select(r => mapping.Read(r, query.Fields)).ToList();
-        }
+        public List<T> FetchProjection<T>(EntityProjectorMapping<T> mapping, Query query) where T : new() => Fetch(query).Select(r => mapping.Read(r, query.Fields)).ToList();
 
         internal List<object[]> Fetch(Query query)
         {
