@@ -63,8 +63,8 @@ public class AdminTests(ProgramHost host)
         Assert.False((bool)(await client.PostJson("/OAuthAdmin/AppsTokensDetails", new { Id = token["Id"], FkApp = host.AppId })).Json["Succes"]);
 
         var (_, edited) = await client.PostJson("/OAuthAdmin/AppDetailsSave", new { Id = app["Id"], Description = "Admin made", Scope = new[] { read } });
-        Assert.NotEqual((string)app["AppId"], (string)edited["Data"]!["AppId"]);
-        Assert.NotEqual((string)app["AppSecret"], (string)edited["Data"]!["AppSecret"]);
+        Assert.Equal((string)app["AppId"], (string)edited["Data"]!["AppId"]);
+        Assert.Equal((string)app["AppSecret"], (string)edited["Data"]!["AppSecret"]);
         Assert.Equal(new[] { read }, edited["Data"]!["Scope"]!.Select(s => (uint)s));
         Assert.Equal(new[] { read }, edited["Data"]!["Tokens"]!.Single()["Scopes"]!.Select(s => (uint)s));
 

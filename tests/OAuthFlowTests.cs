@@ -42,7 +42,10 @@ public class OAuthFlowTests(ProgramHost host)
     private static string Code(Uri redirect) => Regex.Match(redirect.Query, "code=([^&]+)").Groups[1].Value;
 
     private Task<(HttpStatusCode Status, JObject Json)> Exchange(HttpClient client, string code, string secret = null) =>
-        client.GetJson($"/OAuth/Token?grant_type=authorization_code&code={code}&client_id={host.ClientId}&client_secret={secret ?? host.ClientSecret}&redirect_uri={Uri.EscapeDataString(RedirectUri)}");
+        client.PostForm("/OAuth/Token", new() { ["grant_type"] = "authorization_code", ["code"] = code, ["client_id"] = host.ClientId, ["client_secret"] = secret ?? host.ClientSecret, ["redirect_uri"] = RedirectUri });
+
+    private static Task<(HttpStatusCode Status, JObject Json)> Refresh(HttpClient client, JToken token, string clientId, string secret) =>
+        client.PostForm("/OAuth/Token", new() { ["grant_type"] = "refresh_token", ["refresh_token"] = (string)token["Data"]!["refresh_token"], ["client_id"] = clientId, ["client_secret"] = secret });
 
     [Fact]
     public async Task AuthorizationCodeFlowSignsInAsksConsentAndRedirectsWithCode()
@@ -55,6 +58,13 @@ public class OAuthFlowTests(ProgramHost host)
         Assert.Equal(HttpStatusCode.OK, status);
         var consent = await client.GetStringAsync((string)signIn["Redirect"]);
         Assert.Contains("<li>profile.read</li><li>notes.write</li>", consent);
+
+        var data = JObject.Parse(WebUtility.HtmlDecode(Regex.Match(consent, "data-source=\"([^\"]*)\"").Groups[1].Value));
+        var stranger = host.Client();
+        await stranger.GetAsync(AuthorizeUrl("profile.read"));
+        var (_, taken) = await stranger.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = true });
+        Assert.Equal("Session mismatch", (string)taken["Error"]);
+        Assert.Null((string)taken["Redirect"]);
 
         var redirect = await Consent(client, email);
         Assert.StartsWith(RedirectUri + "?state=st4te&code=", redirect.ToString());
@@ -113,6 +123,7 @@ public class OAuthFlowTests(ProgramHost host)
     {
         var client = host.Client();
         var code = Code(await Consent(client, "user@example.test"));
+        Assert.Equal(HttpStatusCode.MethodNotAllowed, (await client.GetAsync($"/OAuth/Token?grant_type=authorization_code&code={code}&client_id={host.ClientId}&client_secret={host.ClientSecret}&redirect_uri={Uri.EscapeDataString(RedirectUri)}")).StatusCode);
 
         var (status, token) = await Exchange(client, code);
         Assert.Equal(HttpStatusCode.OK, status);
@@ -120,7 +131,7 @@ public class OAuthFlowTests(ProgramHost host)
         Assert.Equal(64, access.Length);
         Assert.Equal(HttpStatusCode.InternalServerError, (await Exchange(client, code)).Status);
 
-        var (_, refreshed) = await client.GetJson($"/OAuth/Token?grant_type=refresh_token&refresh_token={token["Data"]!["refresh_token"]}&client_id={host.ClientId}&client_secret={host.ClientSecret}");
+        var (_, refreshed) = await Refresh(client, token, host.ClientId, host.ClientSecret);
         var renewed = (string)refreshed["Data"]!["access_token"];
         Assert.NotEqual(access, renewed);
         var service = (OauthService)host.Host.Services.GetService(typeof(OauthService));
@@ -150,7 +161,7 @@ public class OAuthFlowTests(ProgramHost host)
         var (_, token) = await Exchange(client, Code(await Consent(client, "user@example.test")));
         host.AddApp("Other app", "other-client", "other-secret", "profile.read");
 
-        var (_, refreshed) = await client.GetJson($"/OAuth/Token?grant_type=refresh_token&refresh_token={token["Data"]!["refresh_token"]}&client_id=other-client&client_secret=other-secret");
+        var (_, refreshed) = await Refresh(client, token, "other-client", "other-secret");
 
         Assert.False((bool)refreshed["Succes"]);
         Assert.Null((string)refreshed["Data"]);

@@ -123,15 +123,14 @@ public class ProgramCollection : ICollectionFixture<ProgramHost>
 
 public static class HttpExtensions
 {
-    public static async Task<(HttpStatusCode Status, JObject Json)> PostJson(this HttpClient client, string url, object body)
-    {
-        var response = await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
-        return (response.StatusCode, JObject.Parse(await response.Content.ReadAsStringAsync()));
-    }
+    public static async Task<(HttpStatusCode Status, JObject Json)> PostJson(this HttpClient client, string url, object body) =>
+        await Read(await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")));
 
-    public static async Task<(HttpStatusCode Status, JObject Json)> GetJson(this HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        return (response.StatusCode, JObject.Parse(await response.Content.ReadAsStringAsync()));
-    }
+    public static async Task<(HttpStatusCode Status, JObject Json)> PostForm(this HttpClient client, string url, Dictionary<string, string> form) =>
+        await Read(await client.PostAsync(url, new FormUrlEncodedContent(form)));
+
+    public static async Task<(HttpStatusCode Status, JObject Json)> GetJson(this HttpClient client, string url) => await Read(await client.GetAsync(url));
+
+    private static async Task<(HttpStatusCode Status, JObject Json)> Read(HttpResponseMessage response) =>
+        (response.StatusCode, JObject.Parse(await response.Content.ReadAsStringAsync()));
 }

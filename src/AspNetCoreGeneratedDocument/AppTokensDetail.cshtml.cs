@@ -181,7 +181,7 @@ namespace AspNetCoreGeneratedDocument
                         }).eq(0)[0];
                         return $(""<span/>"")
                             .css(""width"", ""100%"")
-                            .text(item.Scope || ""(missing text)"");
+                            .text((item && item.Scope) || ""(missing text)"");
                     }
                 ]
             });

@@ -301,7 +301,7 @@ Write(Html.CmsHidden(model => model.Key));
                             },
                             onError: function (response) {
                                 $form.find('.errorMsg').text(response.Error || ""An unknown error occured"");
-                                $form.find('#Password').val('');
+                                $form.find('#PW1, #PW2').val('');
 
                                 if (response.Redirect) {
                                     $form.addClass(""disabled"");

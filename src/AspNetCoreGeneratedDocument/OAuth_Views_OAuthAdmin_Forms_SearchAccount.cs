@@ -394,7 +394,7 @@ WriteAttributeValue("", 1411, titleShowInactive, 1411, 18, false);
 #line 34 "/OAuth/Views/OAuthAdmin/Forms/SearchAccount.cshtml"
                        // The search field is bound to Query, so its value returns in the
                        // AccountFilter the search receives.
-                       Write(Html.CmsTextBox(m => m.Query, new {Type = "week", Placeholder = querySearch}));
+                       Write(Html.CmsTextBox(m => m.Query, new {Type = "text", Placeholder = querySearch}));
 
 #line default
 #line hidden

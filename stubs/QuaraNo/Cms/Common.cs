@@ -201,8 +201,6 @@ namespace QuaraNo.Cms.Common
 
         public static List<string> SplitInWords(this string value) => (value ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).ToList();
 
-        public static string AsUriQuery(this Dictionary<string, string> query) => string.Join("&", query.Select(q => $"{Uri.EscapeDataString(q.Key)}={Uri.EscapeDataString(q.Value ?? "")}"));
-
         /// <summary>Null when there is no value, the value otherwise, even an empty one.</summary>
         public static string AsString(this StringValues values) => values.Count == 0 ? null : values.ToString();
 

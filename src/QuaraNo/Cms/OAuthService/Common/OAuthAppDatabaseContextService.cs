@@ -101,10 +101,9 @@ namespace QuaraNo.Cms.OAuthService.Common
 
                 entity.Description = model.Description.NormalizeResponse(OauthAppFields.Description);
                 entity.Limitation = OAuthAppLimition.Scope;
-                // AppId and AppSecret are regenerated on every save, including edits, so clients
-                // holding the old pair stop matching.
-                entity.AppId = Random.CreateSalt(32);
-                entity.AppSecret = Random.CreateSalt(64);
+                // AppId and AppSecret are made once, for a new app; edits keep the pair clients hold.
+                entity.AppId ??= Random.CreateSalt(32);
+                entity.AppSecret ??= Random.CreateSalt(64);
                 entity.Active = true;
 
                 // DateModified is set only when a field changed, and the row is saved only then.
@@ -195,8 +194,12 @@ namespace QuaraNo.Cms.OAuthService.Common
 
                 // Children are deleted before parents: token scopes, tokens, app scopes, then the
                 // app.
-                entityHelper.DeleteEntities<OauthTokenScopeEntity>(OauthTokenScopeFields.FkToken == appTokenIds);
-                entityHelper.DeleteEntities<OauthTokenEntity>(OauthTokenFields.Id == appTokenIds);
+                // Skipped on an empty id list so no delete runs with an empty condition.
+                if (!appTokenIds.IsEmpty())
+                {
+                    entityHelper.DeleteEntities<OauthTokenScopeEntity>(OauthTokenScopeFields.FkToken == appTokenIds);
+                    entityHelper.DeleteEntities<OauthTokenEntity>(OauthTokenFields.Id == appTokenIds);
+                }
                 entityHelper.DeleteEntities<OauthAppScopeEntity>(OauthAppScopeFields.FkCmsOauthApp == fkApp);
                 entityHelper.DeleteEntities<OauthAppEntity>(OauthAppFields.Id == fkApp);
 

@@ -5,6 +5,7 @@ using QuaraNo.Cms.Common;
 using QuaraNo.Cms.Controllers;
 using QuaraNo.Cms.Models;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.DependencyInjection;
 using QuaraNo.Cms.Account;
 using QuaraNo.Cms.Extensions.RequestContext;
@@ -35,13 +36,13 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
 
         #region Authorization Client Controller
         public const string OathReferrer = "oauth_referrer";
-         [HttpGet]
+         [HttpPost]
         public virtual JsonResult Token(
-            [FromQuery] string client_id, [FromQuery] string redirect_uri,
-            [FromQuery] string client_secret,
-            [FromQuery] string code, 
-            [FromQuery] string grant_type, 
-            [FromQuery] string refresh_token)
+            [FromForm] string client_id, [FromForm] string redirect_uri,
+            [FromForm] string client_secret,
+            [FromForm] string code, 
+            [FromForm] string grant_type, 
+            [FromForm] string refresh_token)
         {
             var response = CreateResponse<ExchangeAccessTokenResultModel>();
             var oauthGrantType =ConvertValue.To<OauthGrantType>(grant_type);
@@ -201,7 +202,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                 Dictionary<string, string> query = new Dictionary<string, string>();
                 query.Add("error", ex.Message);
                 UriBuilder builder = new UriBuilder(redirect_uri);
-                builder.Query = query.AsUriQuery();
+                builder.Query = QueryHelpers.AddQueryString(builder.Query, query);
                 return Redirect(builder.ToString());
             }
         }
@@ -246,6 +247,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             OAuthRequestTokenActivity activity = null;
             if ((activity= CmsActivitiesService.FetchById<OAuthRequestTokenActivity>(id)) == null) throw new Exception("Can't restore activity");
             if (activity.FkDomain != RequestContext.Domain.Id) throw new Exception("Domain mismatch");
+            if (activity.FkSession != RequestContext.Session.SessionId) throw new Exception("Session mismatch");
             if ((DateTime.Now -activity.DateCreated.Value).TotalSeconds> OAuthService.AuthorizeTimeoutSeconds)
                 throw new Exception("Timeout");
             if(activity.FkAuthorization!=null)
@@ -485,7 +487,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             catch (Exception ex)
             {
                 response.SetError(ex);
-                response.Redirect = GetErrorRedirect(ex, activity, null);
+                if (activity != null) response.Redirect = GetErrorRedirect(ex, activity, null);
             }
 
             return Json(response);
@@ -536,7 +538,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             catch (Exception ex)
             {
                 response.SetError(ex);
-                response.Redirect = GetErrorRedirect(ex, activity, null);
+                if (activity != null) response.Redirect = GetErrorRedirect(ex, activity, null);
             }
 
             return Json(response);
@@ -556,7 +558,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             string state =activity?.RequestToken?.state;
             if(state!=null) query.Add("state", state);
             UriBuilder builder = new UriBuilder(url);
-            builder.Query = query.AsUriQuery();
+            builder.Query = QueryHelpers.AddQueryString(builder.Query, query);
             return builder.ToString();
 
         }
@@ -570,9 +572,9 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
 
             UriBuilder builder = new UriBuilder(url);
             query.Add("state", response.state);
-            query.Add(activity.RequestToken.response_type,response.code);
+            query.Add("code",response.code);
             
-            builder.Query= query.AsUriQuery();
+            builder.Query= QueryHelpers.AddQueryString(builder.Query, query);
             return builder.ToString();
 
         }

@@ -36,13 +36,14 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
         using var entityHelper = EntityHelper.Create();
 
         var projector = EntityProjector.CreateFromModel<SimpleAccountModel>();
-        // Base query: active accounts only, ordered by name and paged by the client's pager.
+        // Base query: ordered by name and paged by the client's pager; active accounts only unless
+        // the filter asks for inactive ones too.
         var query = new Query()
             .SetTable(AccountFields.Table)
             .AddGroupingAndFields(projector)
-            .AddCondition(AccountFields.IsActive == true)
             .AddOrder(AccountFields.Name)
             .UsePager(pager);
+        if (pager?.Filter?.ShowInactive != true) query.AddCondition(AccountFields.IsActive == true);
 
         // Without a filter the base query is used as it stands. With a filter, a second query
         // gathers the matching account ids and is joined on Id, which narrows the result.
@@ -64,8 +65,7 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
             }
 
             // A null filter flag is treated like false, so inactive accounts show up only when the
-            // flag is explicitly true. The outer query still requires IsActive, so they are
-            // dropped from the final result either way.
+            // flag is explicitly true.
             if (pager?.Filter?.ShowInactive != true)
             {
                 accountDomainQuery.AddCondition(AccountFields.IsActive == true);

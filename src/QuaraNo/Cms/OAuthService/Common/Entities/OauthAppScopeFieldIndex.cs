@@ -4,10 +4,7 @@ using QuaraNo.Orm.Entities;
 
 namespace QuaraNo.Cms.OAuthService.Common.Entities;
 
-/// <summary>
-/// Refers to OauthScopeFields rather than an app-scope field type.
-/// </summary>
-[EnumEntityFieldReference(typeof(OauthScopeFields))]
+[EnumEntityFieldReference(typeof(OauthAppScopeFields))]
 public enum OauthAppScopeFieldIndex
 {
     Id = 1,
