@@ -34,10 +34,13 @@ public class OAuthFlowTests(ProgramHost host)
         if (request.StatusCode == HttpStatusCode.Redirect) return request.Headers.Location;
 
         var page = await request.Content.ReadAsStringAsync();
-        var data = JObject.Parse(WebUtility.HtmlDecode(Regex.Match(page, "data-source=\"([^\"]*)\"").Groups[1].Value));
+        var data = ConsentData(page);
         var (_, answer) = await client.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = confirm });
         return new Uri((string)answer["Redirect"]);
     }
+
+    /// <summary>The consent form's data (Id, ConfirmUrl) from the consent page.</summary>
+    private static JObject ConsentData(string page) => JObject.Parse(WebUtility.HtmlDecode(Regex.Match(page, "data-source=\"([^\"]*)\"").Groups[1].Value));
 
     private static string Code(Uri redirect) => Regex.Match(redirect.Query, "code=([^&]+)").Groups[1].Value;
 
@@ -59,7 +62,7 @@ public class OAuthFlowTests(ProgramHost host)
         var consent = await client.GetStringAsync((string)signIn["Redirect"]);
         Assert.Contains("<li>profile.read</li><li>notes.write</li>", consent);
 
-        var data = JObject.Parse(WebUtility.HtmlDecode(Regex.Match(consent, "data-source=\"([^\"]*)\"").Groups[1].Value));
+        var data = ConsentData(consent);
         var stranger = host.Client();
         await stranger.GetAsync(AuthorizeUrl("profile.read"));
         var (_, taken) = await stranger.PostJson((string)data["ConfirmUrl"], new { Id = data["Id"], Confirm = true });
