@@ -607,13 +607,13 @@ namespace QuaraNo.Cms.OAuthServices
                     throw new QuaraNo.Cms.OAuthServices.Common.OAuthInvalidScopeException();
                 }
 
-                var assessionScope = new OauthTokenScopeEntity()
+                var tokenScope = new OauthTokenScopeEntity()
                 {
                     FkToken = token.Id,
                     FkScope = scopeEntity!.Id
                 };
 
-                assessionScope.Save(entityHelper);
+                tokenScope.Save(entityHelper);
             }
 
             return token;

@@ -301,7 +301,7 @@ namespace QuaraNo.Cms.OAuthService.Common
             {
                 entityHelper.Transaction();
 
-                var aappEntity =
+                var tokenEntity =
                     new OauthTokenEntity
                     {
                         AccessType = OauthTokenAccessType.offline,
@@ -314,16 +314,16 @@ namespace QuaraNo.Cms.OAuthService.Common
                         DateValidTill = DateTime.Now.AddDays(30),
                         AccessToken = Random.CreateSalt(64)
                     };
-                aappEntity.Save(entityHelper);
+                tokenEntity.Save(entityHelper);
 
                 // Scopes are saved as given, without checking them against the app's allowed
                 // scopes or removing duplicates.
                 if (!model.Scopes.IsEmpty())
                     foreach (var fkScope in model.Scopes)
                     {
-                        // aappEntity.Id is read after Save, which has to fill it for the grant
+                        // tokenEntity.Id is read after Save, which has to fill it for the grant
                         // rows to point at the new token.
-                        new OauthTokenScopeEntity { FkScope = fkScope, FkToken = aappEntity.Id }.Save(entityHelper);
+                        new OauthTokenScopeEntity { FkScope = fkScope, FkToken = tokenEntity.Id }.Save(entityHelper);
                     }
 
                 entityHelper.Commit();

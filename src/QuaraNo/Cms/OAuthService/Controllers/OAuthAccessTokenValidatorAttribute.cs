@@ -53,10 +53,10 @@ namespace QuaraNo.Cms.OAuthService.Controllers
                 var service = controller.GetOAuthService();
                 // A null result means the token is invalid or lacks Scope; only a non-null context
                 // is stored on the controller.
-                var calcRequestContext = service.ValidateAccessTokenAndCreateContext(requestContext, accessToken, Scope);
-                if (calcRequestContext != null)
+                var tokenContext = service.ValidateAccessTokenAndCreateContext(requestContext, accessToken, Scope);
+                if (tokenContext != null)
                 {
-                    controller.RequestContext = calcRequestContext;
+                    controller.RequestContext = tokenContext;
                     return true;
                 }
             }

@@ -33,14 +33,14 @@ namespace QuaraNo.Cms.OAuthServices.Common
 
             var oauthService = controller.GetOAuthService();
             // A null result means the token failed validation for this Scope.
-            var tempContext = oauthService.ValidateAccessTokenAndCreateContext(requestContext, accessToken, this.Scope);
-            if (tempContext == null)
+            var tokenContext = oauthService.ValidateAccessTokenAndCreateContext(requestContext, accessToken, this.Scope);
+            if (tokenContext == null)
             {
                 throw new NotAuthorizedException();
             }
 
             // The controller's context is replaced only after validation succeeds.
-            controller.RequestContext = tempContext;
+            controller.RequestContext = tokenContext;
             
 
         }

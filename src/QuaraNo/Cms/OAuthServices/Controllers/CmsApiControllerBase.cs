@@ -35,7 +35,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
         }
 
         #region Authorization Client Controller
-        public const string OathReferrer = "oauth_referrer";
+        public const string OAuthReferrer = "oauth_referrer";
          [HttpPost]
         public virtual JsonResult Token(
             [FromForm] string client_id, [FromForm] string redirect_uri,
@@ -51,13 +51,13 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                 case OauthGrantType.AuthorizationCode:
                     uint fkActivity =RequestContext.EncryptedKey().Retrieve<uint?>(code)??throw new NullReferenceException();
 
-                    OAuthAuthorizationActivity request = CmsActivitiesService.FetchById<OAuthAuthorizationActivity>(fkActivity);
-                    if (request == null) throw new InvalidRequestException();
+                    OAuthAuthorizationActivity activity = CmsActivitiesService.FetchById<OAuthAuthorizationActivity>(fkActivity);
+                    if (activity == null) throw new InvalidRequestException();
 
-                    if (request.request.client_id != client_id) throw new InvalidRequestException();
-                    if (request.request.redirect_uri != redirect_uri) throw new InvalidRequestException();
+                    if (activity.request.client_id != client_id) throw new InvalidRequestException();
+                    if (activity.request.redirect_uri != redirect_uri) throw new InvalidRequestException();
 
-                    response.Data = OAuthService.ExchangeAccessToken(request, client_secret);
+                    response.Data = OAuthService.ExchangeAccessToken(activity, client_secret);
                     response.Succes = response.Data != null;
                     break;
                 case OauthGrantType.RefreshToken:

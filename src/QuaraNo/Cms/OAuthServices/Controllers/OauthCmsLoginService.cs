@@ -18,7 +18,7 @@ public static class OauthCmsLoginService
 
         // The fresh validation state is stored on the model before any check runs, so each check
         // records its outcome on that state. It is disposed when the method returns.
-        using var m = model.Validation = new SignInModel.ValidationState();
+        using var validation = model.Validation = new SignInModel.ValidationState();
 
         // The referer check runs only when the settings enable it, and it runs before the
         // credentials are looked at.

@@ -8,9 +8,9 @@ public class OAuthAccountLockedOutException : CmsExceptionBase
     /// <summary>
     /// The message is fixed and the status code is 401.
     /// </summary>
-    public const string NotAuthenticated = "Account locked out";
+    public const string AccountLockedOut = "Account locked out";
 
-    public OAuthAccountLockedOutException() : base(HttpStatusCodes.Unauthorized, NotAuthenticated)
+    public OAuthAccountLockedOutException() : base(HttpStatusCodes.Unauthorized, AccountLockedOut)
     {
     }
 }

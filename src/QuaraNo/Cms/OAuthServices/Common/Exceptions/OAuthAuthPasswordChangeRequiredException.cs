@@ -6,12 +6,11 @@ namespace QuaraNo.Cms.OAuthServices.Common.Exceptions;
 public class OAuthAuthPasswordChangeRequiredException : CmsExceptionBase
 {
     /// <summary>
-    /// The constant is named AuthenticationFailed but holds the password-change message. It is also
-    /// sent with 401.
+    /// Sent with 401, like the other sign-in failures.
     /// </summary>
-    public const string AuthenticationFailed = "Password is required to be changed";
+    public const string PasswordChangeRequired = "Password is required to be changed";
 
-    public OAuthAuthPasswordChangeRequiredException() : base(HttpStatusCodes.Unauthorized, AuthenticationFailed)
+    public OAuthAuthPasswordChangeRequiredException() : base(HttpStatusCodes.Unauthorized, PasswordChangeRequired)
     {
     }
 }
