@@ -77,8 +77,8 @@ namespace QuaraNo.Cms.OAuthServices
             var app = new OauthAppEntity()
             {
                 Description = name,
-                AppId = RandomHelper.CreateSalt(32),
-                AppSecret = RandomHelper.CreateSalt(64),
+                AppId = RandomHelper.CreateSalt(OauthAppFields.Maxlength.AppId),
+                AppSecret = RandomHelper.CreateSalt(OauthAppFields.Maxlength.AppSecret),
                 Active = true,
                 Limitation = OAuthAppLimition.Scope,
                 DateCreated = DateTime.Now,
@@ -273,7 +273,7 @@ namespace QuaraNo.Cms.OAuthServices
             var oauthAppRegisteredScope = EntityProjector<OauthAppModel>.CreateFromModel();
             // Duplicate scopes are dropped ignoring case, so 'Test.sCOPE' and 'test.scope' count
             // as one.
-            var list = scope.Distinct(StringComparer.OrdinalIgnoreCase).ToList(); // Normalize so 'Test.sCOPE' and 'test.scope' count as one.
+            var list = scope.Distinct(StringComparer.OrdinalIgnoreCase).ToList();
 
             // The scope join condition lets apps with no Limitation, or with None, use any token
             // scope. Apps limited to Scope pass only when the token scope is also registered on
@@ -301,8 +301,7 @@ namespace QuaraNo.Cms.OAuthServices
                 throw new Exception("Multiple apps found");
             }
 
-            OauthAppModel? resultApp = result.FirstOrDefault();
-            return resultApp;
+            return result.FirstOrDefault();
         }
 
         public virtual CmsRequestContext ValidateAccessTokenAndCreateContext(CmsRequestContext requestContext, string accessToken, string scope)
@@ -376,9 +375,7 @@ namespace QuaraNo.Cms.OAuthServices
         public virtual OauthAppEntity? GetAppByClientId(RequestTokenModel model)
         {
             using EntityHelper entityHelper = EntityHelper.Create();
-            var app = entityHelper.FetchEntity<OauthAppEntity>(OauthAppFields.Active == true & OauthAppFields.AppId == model.client_id);
-
-            return app;
+            return entityHelper.FetchEntity<OauthAppEntity>(OauthAppFields.Active == true & OauthAppFields.AppId == model.client_id);
         }
 
         public virtual OauthAppEntity? GetAppById(uint fkApp)
@@ -389,8 +386,7 @@ namespace QuaraNo.Cms.OAuthServices
 
         public virtual OauthAppEntity? GetAppById(EntityHelper entityHelper, uint fkApp)
         {
-            var app = entityHelper.FetchEntity<OauthAppEntity>(OauthAppFields.Active == true & OauthAppFields.Id == fkApp);
-            return app;
+            return entityHelper.FetchEntity<OauthAppEntity>(OauthAppFields.Active == true & OauthAppFields.Id == fkApp);
         }
 
         /// <summary>
@@ -574,7 +570,7 @@ namespace QuaraNo.Cms.OAuthServices
         /// </summary>
         protected virtual OauthTokenEntity UpdateToken(OauthTokenEntity token, int? tokenTimeoutDays)
         {
-            token.AccessToken = new QuaraNo.Common.Encryption.RandomHelper().CreateSalt(64);
+            token.AccessToken = new QuaraNo.Common.Encryption.RandomHelper().CreateSalt(OauthTokenFields.Maxlength.AccessToken);
             token.DateValidTill = DateTime.Now.AddDays(tokenTimeoutDays ?? TokenTimeoutDays);
             token.DateModified = DateTime.Now;
 

@@ -10,11 +10,7 @@ namespace QuaraNo.Cms.OAuthServices
         /// </summary>
         public static void Main(string[] args)
         {
-            var hostBuilder = CreateWebHostBuilder(args);
-            var host = hostBuilder
-               .Build();
-
-            host.Run();
+            CreateWebHostBuilder(args).Build().Run();
         }
     }
 }

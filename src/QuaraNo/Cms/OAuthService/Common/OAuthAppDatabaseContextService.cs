@@ -102,8 +102,8 @@ namespace QuaraNo.Cms.OAuthService.Common
                 entity.Description = model.Description.NormalizeResponse(OauthAppFields.Description);
                 entity.Limitation = OAuthAppLimition.Scope;
                 // AppId and AppSecret are made once, for a new app; edits keep the pair clients hold.
-                entity.AppId ??= Random.CreateSalt(32);
-                entity.AppSecret ??= Random.CreateSalt(64);
+                entity.AppId ??= Random.CreateSalt(OauthAppFields.Maxlength.AppId);
+                entity.AppSecret ??= Random.CreateSalt(OauthAppFields.Maxlength.AppSecret);
                 entity.Active = true;
 
                 // DateModified is set only when a field changed, and the row is saved only then.
@@ -237,8 +237,7 @@ namespace QuaraNo.Cms.OAuthService.Common
                         .SetTable(OauthScopeFields.Table)
                         .AddOrder(OauthScopeFields.Description);
 
-                     var result = projection.Merge(entityHelper, q);
-                     return result;
+                     return projection.Merge(entityHelper, q);
                  }
              });
         }
@@ -260,9 +259,7 @@ namespace QuaraNo.Cms.OAuthService.Common
                     .AddOrder(OauthTokenFields.Id)
                     .AddGroupingAndFields(projection);
 
-                var result = projection.Merge(entityHelper, q);
-
-                return result;
+                return projection.Merge(entityHelper, q);
             }
         }
 
@@ -286,8 +283,7 @@ namespace QuaraNo.Cms.OAuthService.Common
                     .AddOrder(OauthTokenFields.Id)
                     .AddGroupingAndFields(projection);
 
-                var result = projection.Merge(entityHelper, q).FirstOrDefault();
-                return result;
+                return projection.Merge(entityHelper, q).FirstOrDefault();
             }
         }
 
@@ -312,7 +308,7 @@ namespace QuaraNo.Cms.OAuthService.Common
                         RedirectUrl = null,
                         RefreshToken = null,
                         DateValidTill = DateTime.Now.AddDays(30),
-                        AccessToken = Random.CreateSalt(64)
+                        AccessToken = Random.CreateSalt(OauthTokenFields.Maxlength.AccessToken)
                     };
                 tokenEntity.Save(entityHelper);
 

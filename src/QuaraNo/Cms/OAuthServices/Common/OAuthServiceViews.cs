@@ -3,8 +3,7 @@ using QuaraNo.Orm.Entities;
 namespace QuaraNo.Cms.OAuthServices.Common;
 
 /// <summary>
-/// Razor view paths. The admin controller builds the Apps path inline with the same string as
-/// OAuthView.Apps, so a change to one must be copied to the other.
+/// Razor view paths.
 /// </summary>
 public class OAuthServiceViews
 {

@@ -120,7 +120,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                     case AccountStatus.Valid:
                         using (var local = RequestContext.Stack.CreateLocalRequestContext(RequestContext.Domain, RequestContext.DomainDns, responseLogin.Account))
                         {
-                            activity = new OAuthRequestTokenActivity() { RequestToken = request, Progress = 0, Account = responseLogin.Account };
+                            activity = new OAuthRequestTokenActivity() { RequestToken = request, Progress = (int)OAuthAuthorizeWorkflow.Requested, Account = responseLogin.Account };
                             if (!activity.Save(local)) throw new Exception("Request failed");
                             response.Data = ConfirmAuthorize(activity, local);
                             response.Succes = response.Data != null;
@@ -133,7 +133,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             {
                 if (activity != null)
                 {
-                    activity.Progress = -1;
+                    activity.Progress = (int)OAuthAuthorizeWorkflow.Error;
                     activity.Error = ex.Message;
                     activity.Save(RequestContext);
                 }
@@ -146,7 +146,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
 
                 if (activity != null)
                 {
-                    activity.Progress = -1;
+                    activity.Progress = (int)OAuthAuthorizeWorkflow.Error;
                     activity.Error = ex.Message;
                     activity.Save(RequestContext);
                 }
@@ -188,7 +188,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                     FkAccount = null,
                     FkSession = RequestContext.Session.SessionId,
                     FkDomain = RequestContext.Domain.Id,
-                    Progress = 0
+                    Progress = (int)OAuthAuthorizeWorkflow.Requested
                 };
                 if (!activity.Save(RequestContext)) throw new Exception("Request failed");
 
@@ -300,7 +300,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
 
                 };
 
-                return View("~/OAuth/Views/Api/AuthorizeLogin.cshtml");
+                return View(OAuthServiceViews.AuthorizeLogin);
             }
             catch (Exception ex)
             {
@@ -364,7 +364,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                 {
                     string errorMessage = GetErrorMessage(model);
                     if (errorMessage == null && model.Validation.Ex != null) throw model.Validation.Ex;
-                    Response.StatusCode = 401;
+                    Response.StatusCode = HttpStatusCodes.Unauthorized;
                     
                     response.Data = model;
                     response.Succes = false;
@@ -434,7 +434,7 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
                                 RequestContext.Session.SetSession();
                             }
 
-                            return View("~/OAuth/Views/Api/AuthorizeRequest.cshtml");
+                            return View(OAuthServiceViews.AuthorizeRequest);
                         }
                     }
 
@@ -584,12 +584,11 @@ namespace QuaraNo.Cms.OAuthServices.Controllers
             RequestTokenModel request = activity.RequestToken;
             var auth = OAuthService.CreateAuthorizationToken(request,requestContext);
 
-            AuthorizeResponseModel model = new AuthorizeResponseModel()
+            return new AuthorizeResponseModel()
             {
                 state = request.state,
                 code = requestContext.EncryptedKey().Get(auth.Id)
             };
-            return model;
         }
 
         protected virtual VerboseResponseResult ConfirmAuthorizeRedirect(OAuthRequestTokenActivity activity, VerboseResponseResult result, CmsRequestContext requestContext)

@@ -94,7 +94,7 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
     [PortalNode(Name = "OAuth apps", Hide = true, Group = CmsPageGroup.Accounts, Order = 4, Tabgroup = "accounts")]
     public IActionResult Apps()
     {
-        return View($"~/OAuth/Views/OAuthAdmin/Apps.cshtml");
+        return View(OAuthServiceViews.OAuthView.Apps);
     }
 
     [AjaxRequest]
@@ -160,13 +160,9 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
     [SessionUpdate]
     public IActionResult AppsTokensOverview([FromBody]OauthAppTokensAutoloadModel pager)
     {
-        // The response created here is never used. The token list is returned through Autoload.
         if (pager?.FkApp is null) throw new InvalidRequestException();
 
-        var result = CreateResponse<OauthAppModel>();
-        var data = OAuthAppService.AppTokenOverview(RequestContext, pager.FkApp.Value);
-
-        return Autoload(data);
+        return Autoload(OAuthAppService.AppTokenOverview(RequestContext, pager.FkApp.Value));
     }
 
     [AjaxRequest]
