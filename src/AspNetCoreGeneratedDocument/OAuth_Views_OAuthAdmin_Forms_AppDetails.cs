@@ -133,14 +133,14 @@ var scopes = oauthAppService.AvailableScopes();
                     // For a new app, the id and secret rows and the Delete button are hidden.
                     // Delete sends only data.Id and runs only after the warning is confirmed.
                     WriteLiteral(";\n\n            if (isNew) {\n                $form.find(\"li.existing\").addClass(\"hide\");\n            }\n\n            $form.find(\"#Scope\")\n                .empty()\n                .append(scope.asOptions({value: \"Id\", text: \"Scope\"}))\n                .checkboxDropDownList();\n\n            $form.find(\"#bttnClose\")\n                .setClick(function (event) {\n                    $form.trigger(\"close\");\n                });\n\n            $form.find(\"#bttnDelete\")\n                .toggleClass(\"hide\", isNew)\n                .setClick(function (event) {\n                    var $me = $(this);\n                    app.alertBox({\n                        title: \"Delete?\",\n                        text: \"Are you sure you want to delete this app, with its tokens?\",\n                        type: \"");
-                    Write(SweetAlertIcon.warning);
+                    Write(SweetAlertIcon.Warning);
                     WriteLiteral("\",\n                        showCancelButton: true,\n                        confirmButtonColor: \"#DD6B55\",\n                        confirmButtonText: \"Yes, delete it!\",\n                        closeOnConfirm: true\n                    }, function () {\n                        $form.formHandler()\n                            .ajax({\n                                source: $me,\n                                data: {\n                                    Id: data.Id\n                                },\n                                url: \"");
                     Write(Url.Action<OAuthAdminController>(c => c.AppDelete(null)));
                     WriteLiteral("\",\n                                onSucces: function (response) {\n                                    $form.trigger(\"close\", [null, true]);\n                                },\n                                onError: function (response) {\n                                    app.alertBox(\"Oops\", response.Error || \"");
                     // This text is shown when the error response carries no Error value.
                     Write("UnknownError");
                     WriteLiteral("\", \"");
-                    Write(SweetAlertIcon.error);
+                    Write(SweetAlertIcon.Error);
                     // Save validates the form first. On success, both Save and Delete close the
                     // form with [null, true] as extra arguments.
                     WriteLiteral("\");\n                                }\n                            });\n                    });\n                });\n\n            $form.find(\"#bttnSave\")\n                .setClick({validateForm: true}, function (event) {\n                    var $me = $(this);\n                    $form.formHandler()\n                        .ajax({\n                            source: $me,\n                            url: \"");
@@ -148,7 +148,7 @@ var scopes = oauthAppService.AvailableScopes();
                     WriteLiteral("\",\n                            onSucces: function (response) {\n                                $form.trigger(\"close\", [null, true]);\n                            },\n                            onError: function (response) {\n                                app.alertBox(\"Oops\", response.Error || \"");
                     Write("UnknownError");
                     WriteLiteral("\", \"");
-                    Write(SweetAlertIcon.error);
+                    Write(SweetAlertIcon.Error);
                     WriteLiteral("\");\n                            }\n                        });\n                });\n        })\n    ");
                 }
                 );

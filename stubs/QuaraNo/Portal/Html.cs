@@ -28,8 +28,7 @@ namespace QuaraNo.Cms
     public static class SweetAlertIcon
     {
         public const string None = "";
-        public const string warning = "warning";
-        public const string error = "error";
+        public const string Warning = "warning";
         public const string Error = "error";
     }
 }
