@@ -353,8 +353,6 @@ using QuaraNo.Cms.MediaGallery
         /// </summary>
         public override async System.Threading.Tasks.Task ExecuteAsync()
         {
-        string removeLabel = this.RequestContext.CmsMessages("label-refresh");;
-        string addNewLabel = this.RequestContext.CmsMessages("label-add-new");;
 #nullable restore
 #line (26,24)-(26,31) 2 "/OAuth/Views/OAuthAdmin/Forms/SearchAccount.cshtml"
  // This is used only as the title of the show-inactive toggle written below.
