@@ -28,7 +28,7 @@ public class NotesController(CmsRequestContext requestContext, IServiceProvider 
     public IActionResult Legacy() => Json(new { RequestContext.Account.Name });
 }
 
-/// <summary>Access-token checks on other modules' actions (J8) and the service calls (J9).</summary>
+/// <summary>Access-token checks on other modules' actions and the service calls.</summary>
 [Collection("program")]
 public class AccessTokenTests(ProgramHost host)
 {

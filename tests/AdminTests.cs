@@ -4,7 +4,7 @@ using Xunit;
 
 namespace QuaraNo.Cms.OAuthServices.Tests;
 
-/// <summary>The admin screens for apps and tokens (J10), for an account with the roles Portal and OAuthAdmin.</summary>
+/// <summary>The admin screens for apps and tokens, for an account with the roles Portal and OAuthAdmin.</summary>
 [Collection("program")]
 public class AdminTests(ProgramHost host)
 {

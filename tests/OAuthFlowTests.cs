@@ -5,7 +5,7 @@ using Xunit;
 
 namespace QuaraNo.Cms.OAuthServices.Tests;
 
-/// <summary>The authorization-code flow, token exchange and refresh, and the command-line grant (J1 to J7).</summary>
+/// <summary>The authorization-code flow, token exchange and refresh, and the command-line grant.</summary>
 [Collection("program")]
 public class OAuthFlowTests(ProgramHost host)
 {
@@ -14,7 +14,7 @@ public class OAuthFlowTests(ProgramHost host)
     private string AuthorizeUrl(string scope, string clientId = null) =>
         $"/OAuth/Authorize?client_id={clientId ?? host.ClientId}&redirect_uri={Uri.EscapeDataString(RedirectUri)}&scope={scope}&response_type=code&state=st4te";
 
-    /// <summary>J1 and J2 up to the login page; answers the login model embedded in the page.</summary>
+    /// <summary>The authorization request up to the login page; answers the login model embedded in the page.</summary>
     private async Task<JObject> OpenLogin(HttpClient client, string scope = "profile.read,notes.write")
     {
         var authorize = await client.GetAsync(AuthorizeUrl(scope));
@@ -26,7 +26,7 @@ public class OAuthFlowTests(ProgramHost host)
     private static async Task<(HttpStatusCode Status, JObject Json)> SignIn(HttpClient client, JObject login, string email, string password = ProgramHost.Password) =>
         await client.PostJson((string)login["ConfirmUrl"], new { Key = login["Key"], Email = email, Password = password });
 
-    /// <summary>Runs J1 to J3 for the account and answers the redirect to the client with its code.</summary>
+    /// <summary>Runs the request, sign-in and consent for the account and answers the redirect to the client with its code.</summary>
     private async Task<Uri> Consent(HttpClient client, string email, string scope = "profile.read,notes.write", bool confirm = true)
     {
         var (_, signIn) = await SignIn(client, await OpenLogin(client, scope), email);
