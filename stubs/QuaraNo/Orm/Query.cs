@@ -9,7 +9,6 @@ namespace QuaraNo.Orm
     {
         None,
         InnerJoin,
-        Left,
         LeftJoin
     }
 
@@ -196,7 +195,7 @@ namespace QuaraNo.Orm
             var sql = $"SELECT {(select.Count == 0 ? "*" : string.Join(", ", select.Select(f => f.Sql)))} FROM {Table.Name}";
             foreach (var join in _joins)
             {
-                var type = join.Type is JoinType.Left or JoinType.LeftJoin ? "LEFT JOIN" : "JOIN";
+                var type = join.Type == JoinType.LeftJoin ? "LEFT JOIN" : "JOIN";
                 var source = join.Sub is null ? join.Table : $"({join.Sub.Render(context)}) AS {join.Table}";
                 var extra = join.Extra?.Render(context);
                 sql += $" {type} {source} ON {join.Sql}{(extra is null ? "" : " AND " + extra)}";

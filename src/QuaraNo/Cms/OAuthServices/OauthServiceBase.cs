@@ -281,7 +281,7 @@ namespace QuaraNo.Cms.OAuthServices
             var query = new QuaraNo.Orm.Query()
             .SetTable(OauthTokenFields.Table)
             .AddJoin(OauthTokenFields.Relations.Account)
-            .AddJoin(OauthTokenFields.Relations.OAuthApp).AddJoin(OauthAppFields.Relations.Scope, JoinType.Left)
+            .AddJoin(OauthTokenFields.Relations.OAuthApp).AddJoin(OauthAppFields.Relations.Scope, JoinType.LeftJoin)
             .AddJoin(OauthTokenFields.Relations.OAuthTokenScope, JoinType.None).AddJoin(OauthTokenScopeFields.Relations.Scope, JoinType.None,
             OauthAppFields.Limitation == null
             | OauthAppFields.Limitation == OAuthAppLimition.None

@@ -53,8 +53,8 @@ public class OAuthAdminController(CmsRequestContext requestContext, OAuthAppData
             // account once even when it has several domain rows.
             var accountDomainQuery = new Query()
                 .SetTable(AccountFields.Table)
-                .AddJoin(AccountFields.Relation.AccountDomain, JoinType.Left)
-                .AddJoin(AccountDomainFields.Relations.Domain, JoinType.Left)
+                .AddJoin(AccountFields.Relation.AccountDomain, JoinType.LeftJoin)
+                .AddJoin(AccountDomainFields.Relations.Domain, JoinType.LeftJoin)
                 .AddCondition(AccountFields.Origin != eAccountOrigin.OAuth)
                 .AddField(AccountFields.Id)
                 .AddGroup(AccountFields.Id);
