@@ -46,11 +46,11 @@ namespace QuaraNo.Cms.OAuthServices
         /// </summary>
         public virtual OAuthClientAppModel? GetOrCreateApp(EntityHelper entityHelper, string name, Func<List<string>> onGetScope)
         {
-            var registeredApp = EntityProjector<OAuthClientAppModel>.CreateFromModel();
+            var projection = EntityProjector<OAuthClientAppModel>.CreateFromModel();
 
             var query = new QuaraNo.Orm.Query(OauthAppFields.Table).AddCondition(OauthAppFields.Description == name & OauthAppFields.Active == true);
 
-            var result = registeredApp.Merge(entityHelper, query).FirstOrDefault();
+            var result = projection.Merge(entityHelper, query).FirstOrDefault();
 
             return result ?? CreateApp(entityHelper, name, onGetScope.Invoke());
         }
@@ -270,7 +270,7 @@ namespace QuaraNo.Cms.OAuthServices
 
         protected virtual OauthAppModel? GetOAuthApp(EntityHelper entityHelper, string accessToken, string[] scope)
         {
-            var oauthAppRegisteredScope = EntityProjector<OauthAppModel>.CreateFromModel();
+            var projection = EntityProjector<OauthAppModel>.CreateFromModel();
             // Duplicate scopes are dropped ignoring case, so 'Test.sCOPE' and 'test.scope' count
             // as one.
             var list = scope.Distinct(StringComparer.OrdinalIgnoreCase).ToList();
@@ -290,9 +290,9 @@ namespace QuaraNo.Cms.OAuthServices
                 .AddCondition(OauthTokenFields.AccessToken != null & OauthTokenFields.AccessToken == accessToken)
                 .AddCondition(OauthTokenFields.DateValidTill > DateTime.Now)
                 .AddCondition(OauthScopeFields.Scope == list & OauthScopeFields.Scope != null)
-                .AddGroupingAndFields(oauthAppRegisteredScope);
+                .AddGroupingAndFields(projection);
 
-            var result = oauthAppRegisteredScope.Merge(entityHelper, query);
+            var result = projection.Merge(entityHelper, query);
 
             // One access token should resolve to a single app. Several results would make the
             // context ambiguous, so it throws.
