@@ -108,10 +108,11 @@
 
     // Loads the list's pages from options.url, with the filter that autoLoadMoreFilter set.
     $.fn.autoLoadMore = function (options, onClick) {
-        var $list = this, page = 0;
+        var $list = this, page = 0, latest = 0;
         function load() {
-            var filter = ($list.data("filter") || function () { return {}; })();
+            var filter = ($list.data("filter") || function () { return {}; })(), current = latest;
             post(options.url, $.extend({ Page: page, PageSize: 25 }, filter)).done(function (response) {
+                if (current !== latest) return; // a later reload replaced this load
                 $list.children("li.more").remove();
                 (response.Data || []).forEach(function (row) {
                     var $li = $("<li/>").data("source", row).appendTo($list);
@@ -126,6 +127,7 @@
         this.on("reload", function (event) {
             event.stopPropagation();
             page = 0;
+            latest++;
             $list.empty();
             load();
         });
